@@ -465,7 +465,7 @@ public class BuildingManager : MonoBehaviour
                 }
 break;}
             
-            case 1:
+            case 1:{
                 buildingStack[en].transform.localPosition = new Vector3(x, offY, 0f);
                 prevY = offY + buildingStack[en].GetComponent<RectTransform>().rect.height;
                 if(buildingCount <= 0) {
@@ -488,7 +488,7 @@ break;}
                 buildingTopPos.z = 0f;
                 buildingStack[en].transform.localPosition = buildingTopPos;
                 en = (en + 1) % stackSize;
-                break;
+                break;}
             case 2:
             case 3:
             case 4:
