@@ -741,6 +741,7 @@ break;}
         
         // Remove all buildings
         st = 0; en = 0;
+        prev1 = prev2 = -1;
         
         // Init
         buildingCount = Random.Range(3, 5);
