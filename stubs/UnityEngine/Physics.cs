@@ -48,8 +48,10 @@ namespace UnityEngine
     {
         const float Touch = 0.01f;
 
+        // A body that is not simulated takes no part, its box neither.
         static List<BoxCollider2D> Boxes() =>
-            Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider2D>()).Where(b => b != null).ToList();
+            Host.objects.Where(o => o.activeInHierarchy && o.GetComponent<Rigidbody2D>()?.simulated != false)
+                .Select(o => o.GetComponent<BoxCollider2D>()).Where(b => b != null).ToList();
 
         static bool Touching(BoxCollider2D a, BoxCollider2D b) =>
             b.gameObject.activeInHierarchy && a.Left < b.Right && a.Right > b.Left && a.Bottom <= b.Top + Touch && a.Top >= b.Bottom - Touch;
