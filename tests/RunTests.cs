@@ -68,4 +68,168 @@ public class RunTests : GameTest
         Assert.Equal(3, HeroState);
         Assert.False(GameObject.Find("Rope(Clone)"));
     }
+
+    static void MoveHeroTo(GameObject target) => Hero.SendMessage("SetSpidermanPos", target.transform.localPosition, SendMessageOptions.DontRequireReceiver);
+
+    [Fact]
+    public void Touching_a_coin_takes_it()
+    {
+        Play(1, "coin=4");
+        var coin = Field<GameObject>(Level, "coin");
+        MoveHeroTo(coin);
+        s.Wait(0.1f);
+        Assert.False(coin);
+        Assert.Contains("sound CoinSound", Out);
+        Assert.Equal("5", Text("CoinCount"));
+        Assert.Equal(5, PlayerPrefs.GetInt("coin"));
+    }
+
+    [Fact]
+    public void A_villain_drops_in_with_the_coin_and_shoots_on_landing()
+    {
+        Play(5);
+        Float();
+        for (int i = 0; i < 30 && !GameObject.Find("Bullet"); i++) s.Wait(0.1f);
+        Assert.Contains("sound VillainSound", Out);
+        var villain = Field<GameObject>(Level, "villainMove");
+        var bullet = GameObject.Find("Bullet");
+        float x = bullet.transform.localPosition.x;
+        s.Wait(0.1f);
+        Assert.True(bullet.transform.localPosition.x < x - Level.buildingMoveSpeed * 0.1f * 2);
+        Assert.Equal(0f, villain.GetComponent<Rigidbody2D>().velocity.y);
+    }
+
+    [Fact]
+    public void Falling_a_bullet_or_the_villain_kills_and_the_revive_price_doubles()
+    {
+        Play(5, "coin=100");
+        Die();
+        Assert.Equal("1", Text("RevivePrice"));
+        Assert.Contains("sound DeathSound", Out);
+        s.Click("ReviveCoin");
+        Float();
+        for (int i = 0; i < 300 && !GameObject.Find("Bullet"); i++) s.Wait(0.1f);
+        Hero.GetComponent<Rigidbody2D>().simulated = true;
+        MoveHeroTo(GameObject.Find("Bullet"));
+        s.Wait(0.1f);
+        Assert.True(Shows("RevivePanel"));
+        Assert.Equal("2", Text("RevivePrice"));
+        s.Click("ReviveCoin");
+        Assert.False(Field<GameObject>(Level, "villainMove"));
+        Float();
+        for (int i = 0; i < 100 && !Field<GameObject>(Level, "villainMove"); i++) s.Wait(0.1f);
+        Hero.GetComponent<Rigidbody2D>().simulated = true;
+        MoveHeroTo(Field<GameObject>(Level, "villainMove"));
+        s.Wait(0.1f);
+        Assert.Equal("4", Text("RevivePrice"));
+        Assert.Equal(97, GlobalInfo.coin);
+    }
+
+    [Fact]
+    public void Revive_with_coins_rebuilds_the_level_under_the_hero_and_is_refused_when_too_dear()
+    {
+        Play(3, "coin=1");
+        Die();
+        Assert.Equal(new[] { 0, 1 }, new[] { Field<int>(Level, "prev1"), Field<int>(Level, "prev2") }.Order());
+        Assert.True(System.Threading.Tasks.Task.Run(() => s.Click("ReviveCoin")).Wait(10000), "revive froze");
+        Assert.Contains("revive", Out);
+        Assert.False(Shows("RevivePanel"));
+        Assert.Equal("0", Text("CoinCount"));
+        var first = Field<GameObject[]>(Level, "buildingStack")[0];
+        Assert.Contains(Field<int[]>(Level, "buildingID")[0], new[] { 0, 1 });
+        s.Wait(0.1f);
+        Assert.Equal(0, HeroState);
+        Assert.Equal(first.transform.localPosition.y + first.GetComponent<BoxCollider2D>().size.y + 37.5f, Hero.transform.localPosition.y, 1);
+        Die();
+        Assert.Equal("2", Text("RevivePrice"));
+        s.Click("ReviveCoin");
+        Assert.True(Shows("RevivePanel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("coin"));
+    }
+
+    [Fact]
+    public void Revive_with_a_video_is_once_a_run_and_lowers_the_next_price()
+    {
+        Play(1, "coin=5");
+        Die();
+        s.Click("ReviveVideo");
+        Assert.Contains("ad video show", Out);
+        Assert.False(Shows("RevivePanel"));
+        s.Wait(0.1f);
+        Assert.Contains("HandleRewardBasedVideoOpened event received\nHandleRewardBasedVideoStarted event received", Out.Replace("\r", ""));
+        Assert.Contains("HandleRewardBasedVideoClosed event received", Out);
+        Assert.True(Level.undead);
+        Die();
+        Assert.Equal("1", Text("RevivePrice"));
+        Assert.False(Shows("ReviveVideo"));
+        s.Click("ReviveCoin");
+        Die();
+        Assert.Equal("2", Text("RevivePrice"));
+    }
+
+    [Fact]
+    public void Close_ends_the_run_on_the_game_over_screen()
+    {
+        Play(1);
+        Die();
+        s.Click("ReviveClose");
+        Assert.Equal("Gameover", Host.SceneName);
+        Assert.Equal(0, GlobalInfo.conseqDeathCount);
+        Assert.False(GlobalInfo.videoWatched);
+    }
+
+    [Fact]
+    public void Pause_freezes_the_run_resume_goes_on_and_menu_goes_to_start()
+    {
+        Play(1);
+        s.Click("Pause");
+        Assert.True(Shows("PausePanel") && Shows("Resume") && Shows("Menu"));
+        var first = Field<GameObject[]>(Level, "buildingStack")[0].transform;
+        float x = first.localPosition.x, y = Hero.transform.localPosition.y;
+        s.Wait(2);
+        Assert.Equal(x, first.localPosition.x);
+        Assert.Equal(y, Hero.transform.localPosition.y);
+        s.Click("Resume");
+        Assert.False(Shows("PausePanel"));
+        Assert.True(first.localPosition.x < x);
+        s.Click("Pause");
+        s.Click("Menu");
+        s.Wait(0.5f);
+        Assert.Equal("Start", Host.SceneName);
+    }
+
+    [Fact]
+    public void First_game_tutorial_waits_for_a_left_then_a_right_tap()
+    {
+        Boot(1);
+        s.Click("Play");
+        s.Wait(1.1f);
+        Assert.True(Shows("TutorialJump"));
+        float x = Field<GameObject[]>(Level, "buildingStack")[0].transform.localPosition.x;
+        s.Tap(1000, 300);
+        s.Wait(0.5f);
+        Assert.True(Shows("TutorialJump"));
+        Assert.Equal(x, Field<GameObject[]>(Level, "buildingStack")[0].transform.localPosition.x);
+        s.Tap(100, 300);
+        Assert.False(Shows("TutorialJump"));
+        s.Wait(1.5f);
+        Assert.True(Shows("TutorialSwing"));
+        s.Tap(100, 300);
+        Assert.True(Shows("TutorialSwing"));
+        Assert.Equal(0, PlayerPrefs.GetInt("tutorial"));
+        s.Tap(1000, 300);
+        Assert.False(Shows("TutorialSwing"));
+        Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
+    }
+
+    [Fact]
+    public void Background_zero_is_a_day_sky_and_one_a_night_sky()
+    {
+        Play(1);
+        Assert.True(Shows("Day") && !Shows("Night"));
+        Assert.True(GameObject.Find("BackBuilding"));
+        Play(1, "bg_selected=1");
+        Assert.True(Shows("Night") && !Shows("Day"));
+        Assert.False(GameObject.Find("BackBuilding"));
+    }
 }

@@ -1,0 +1,62 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class ServiceTests : GameTest
+{
+    void GameOver(params string[] prefs)
+    {
+        Play(1, prefs);
+        Die();
+        s.Click("ReviveClose");
+    }
+
+    [Fact]
+    public void Game_over_shows_score_best_and_an_interstitial_that_is_reloaded_after_close()
+    {
+        GameOver("best=9");
+        Assert.Equal("[Gameover] SoundOff Score: " + GlobalInfo.score + " Best: BEST: 9 GameLink1", s.Screen());
+        Assert.Contains("ad interstitial show", Out);
+        s.Wait(0.1f);
+        Assert.Equal(2, Regex.Matches(Out, "HandleInterstitialLoaded").Count);
+        GoogleAdsManager.googleAdsMangerInstance.ShowInterstitial();
+        Assert.Equal(2, Regex.Matches(Out, "ad interstitial show").Count);
+    }
+
+    [Fact]
+    public void Game_links_take_turns_and_each_opens_its_page()
+    {
+        GameOver();
+        string[] games = { "santaslay", "mowglijump", "ironavenger" };
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal(new[] { "GameLink" + (i % 3 + 1) }, Scenes.Ui.Where(o => o.activeInHierarchy && o.name.StartsWith("GameLink")).Select(o => o.name));
+            int seen = Out.Length;
+            s.Click("GameLink" + (i % 3 + 1));
+            Assert.Contains("open URL https://play.google.com/store/apps/details?id=com.valmeren." + games[i % 3], Out.Substring(seen));
+            Application.LoadLevel("Gameover");
+            s.Wait(0.1f);
+        }
+    }
+
+    [Fact]
+    public void A_banner_loads_and_shows_in_the_game()
+    {
+        Play(1);
+        Assert.Contains("HandleAdLoaded event received.\nad banner show", Out.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void DisableAds_hides_the_banner_for_its_time()
+    {
+        Play(1);
+        GoogleAdsManager.googleAdsMangerInstance.DisableAds(3);
+        Assert.Contains("ad banner hide\nad banner destroy", Out.Replace("\r", ""));
+        Assert.Equal(0, PlayerPrefs.GetInt("noAds_management"));
+        GoogleAdsManager.googleAdsMangerInstance.ShowInterstitial();
+        Assert.DoesNotContain("ad interstitial show", Out);
+        s.Wait(3);
+        Assert.Equal(1, PlayerPrefs.GetInt("noAds_management"));
+    }
+}
