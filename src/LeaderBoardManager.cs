@@ -10,7 +10,7 @@ public class LeaderBoardManager : MonoBehaviour
     private const string LEADERBOARD_ID = "YOUR_LEADERBOARD_ID";//REPLACE YOUR ID HERE
 
      /// <summary>
-     /// This field's value is what gets submitted; the Inspector can override the default.
+     /// Not submitted: the leaderboard gets GlobalInfo.best.
      /// </summary>
      public int score = 100;
  
@@ -29,7 +29,7 @@ public class LeaderBoardManager : MonoBehaviour
         GooglePlayGames.PlayGamesPlatform.Activate();
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
 
-        // Each game start signs in again and submits the current score once.
+        // Each game start signs in again and submits the best score once.
         ReportScoreToLeaderboard();
 
 
@@ -54,7 +54,7 @@ public class LeaderBoardManager : MonoBehaviour
         if (success)
         {
             Debug.Log("Authentication successful");
-            Social.ReportScore(score, LEADERBOARD_ID,(bool result) => {
+            Social.ReportScore(GlobalInfo.best, LEADERBOARD_ID,(bool result) => {
                 if (result)
                 {
                     Debug.Log("Successfully reported Score" + GlobalInfo.best);
@@ -84,7 +84,7 @@ public class LeaderBoardManager : MonoBehaviour
         {
             Debug.Log("Authentication successful");
 
-            Social.ReportScore(score, LEADERBOARD_ID, (bool result) => {
+            Social.ReportScore(GlobalInfo.best, LEADERBOARD_ID, (bool result) => {
                 if (result)
                 {
                     Debug.Log("Successfully reported Score" + GlobalInfo.best);
