@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -126,12 +128,12 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Revive_with_coins_rebuilds_the_level_under_the_hero_and_is_refused_when_too_dear()
+    public async Task Revive_with_coins_rebuilds_the_level_under_the_hero_and_is_refused_when_too_dear()
     {
         Play(3, "coin=1");
         Die();
         Assert.Equal(new[] { 0, 1 }, new[] { Field<int>(Level, "prev1"), Field<int>(Level, "prev2") }.Order());
-        Assert.True(System.Threading.Tasks.Task.Run(() => s.Click("ReviveCoin")).Wait(10000), "revive froze");
+        await Task.Run(() => s.Click("ReviveCoin")).WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Contains("revive", Out);
         Assert.False(Shows("RevivePanel"));
         Assert.Equal("0", Text("CoinCount"));
