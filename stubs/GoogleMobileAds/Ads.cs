@@ -19,11 +19,11 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
+        public string Message { get; }
     }
 
     public class Reward : EventArgs { }
