@@ -59,16 +59,28 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Right_hold_swings_from_a_web_target_and_release_lets_go()
+    public void Holding_the_right_half_swings_over_a_swing_building_onto_the_next_roof()
     {
-        Play(3);
-        s.Wait(0.9f);
+        Play(4);
+        var ids = Field<int[]>(Level, "buildingID");
+        var next = Field<GameObject[]>(Level, "buildingStack")[2];
+        // The hero on building 0; swing building 4 next, then building 1.
+        Assert.Equal(new[] { 0, 4, 1 }, ids[..3]);
         float y = Hero.transform.localPosition.y;
-        s.Hold(1000, 300, 0.2f);
+        Host.Touch(1000, 300, true, false);
+        s.Wait(0.1f);
         Assert.Contains("sound SwingSound", Out);
+        Assert.Equal(2, HeroState);
+        Assert.True(GameObject.Find("Rope(Clone)"));
         Assert.True(Hero.transform.localPosition.y > y);
+        // Still held: the web lets go once its anchor passes the hero.
+        for (int i = 0; i < 120 && HeroState == 2; i++) s.Wait(1 / 60f);
         Assert.Equal(3, HeroState);
         Assert.False(GameObject.Find("Rope(Clone)"));
+        Host.Touch(1000, 300, false, true);
+        for (int i = 0; i < 120 && (HeroState != 0 || Hero.GetComponent<Rigidbody2D>().velocity.y != 0); i++) s.Wait(1 / 60f);
+        Assert.Equal(next.transform.localPosition.y + next.GetComponent<BoxCollider2D>().size.y + 37.5f, Hero.transform.localPosition.y, 1);
+        Assert.True(Field<bool[]>(Level, "buildingScore")[1]);
     }
 
     static void MoveHeroTo(GameObject target) => Hero.SendMessage("SetSpidermanPos", target.transform.localPosition, SendMessageOptions.DontRequireReceiver);
@@ -87,7 +99,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void A_villain_drops_in_with_the_coin_and_shoots_on_landing()
+    public void A_villain_drops_in_with_the_coin_shoots_on_landing_and_a_double_jump_clears_him()
     {
         Play(5);
         Float();
@@ -99,6 +111,18 @@ public class RunTests : GameTest
         s.Wait(0.1f);
         Assert.True(bullet.transform.localPosition.x < x - Level.buildingMoveSpeed * 0.1f * 2);
         Assert.Equal(0f, villain.GetComponent<Rigidbody2D>().velocity.y);
+        // The hero is put down on the villain's roof and double-jumps over him.
+        for (int i = 0; i < 300 && villain.transform.localPosition.x - Hero.transform.localPosition.x > 250; i++) s.Wait(1 / 60f);
+        Hero.SendMessage("SetSpidermanPos", new Vector3(-150, villain.transform.localPosition.y + 12.5f, 0), SendMessageOptions.DontRequireReceiver);
+        Hero.GetComponent<Rigidbody2D>().simulated = true;
+        for (int i = 0; i < 300 && villain.transform.localPosition.x - Hero.transform.localPosition.x > 115; i++) s.Wait(1 / 60f);
+        s.Tap(100, 300);
+        s.Wait(0.15f);
+        s.Tap(100, 300);
+        s.Wait(1);
+        Assert.False(Shows("RevivePanel"));
+        Assert.Equal(0, HeroState);
+        Assert.True(villain.transform.localPosition.x < Hero.transform.localPosition.x - 50);
     }
 
     [Fact]
