@@ -106,7 +106,9 @@ public class BgManager : MonoBehaviour {
         }
         if (dragging && Input.GetMouseButtonUp(0)) {
             dragging = false;
-            MovePanel(Input.mousePosition.x > startX);
+            if(Input.mousePosition.x != startX) {
+                MovePanel(Input.mousePosition.x > startX);
+            }
         }
     }
 

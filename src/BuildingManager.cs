@@ -700,6 +700,7 @@ break;}
 
 
     private void SpidermanFall() {
+        buildingMoveSpeed -= speedAccX;
         speedAccY = 0f;
         speedAccX = 0f;
     }

@@ -111,7 +111,9 @@ public class CharacterManager : MonoBehaviour {
 
 		if (dragging && Input.GetMouseButtonUp(0)) {
 			dragging = false;
-			MovePanel(Input.mousePosition.x > startX);
+			if (Input.mousePosition.x != startX) {
+				MovePanel(Input.mousePosition.x > startX);
+			}
 		}
 	}
 

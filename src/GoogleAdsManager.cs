@@ -111,7 +111,7 @@ public class GoogleAdsManager : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// While ads are disabled the banner is hidden and destroyed every frame.
+		// While ads are disabled any banner is hidden and destroyed.
 		if(!IsEnableAdvertisement)
 		{
 			HideBannerView();
@@ -137,6 +137,7 @@ public class GoogleAdsManager : MonoBehaviour {
 	{
 		if (bannerView != null) {
 			bannerView.Destroy();
+			bannerView = null;
 		}
 	}
 
@@ -151,8 +152,8 @@ public class GoogleAdsManager : MonoBehaviour {
 	{
 		if (IsEnableAdvertisement) {
 			string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
-			// Replaces any earlier banner without destroying it; callers that cycle banners
-			// destroy first.
+			// Destroys any earlier banner before replacing it.
+			DestroyBanner();
 			bannerView = new BannerView(adUnitId, adSize, adPos);
 			
 
@@ -379,7 +380,8 @@ public class GoogleAdsManager : MonoBehaviour {
 	
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
-		// Each closed interstitial triggers loading the next so ShowInterstitial has one ready.
+		// Each closed interstitial is destroyed and the next loaded so ShowInterstitial has one ready.
+		interstitial.Destroy();
 		RequestInterstitial();
 	}
 	

@@ -30,6 +30,9 @@ public class SelectTests : GameTest
         Assert.Equal(0f, GameObject.Find("Avatar1").transform.localPosition.x);
         Assert.False(Shows("Unlock"));
         s.Click("BgTab");
+        s.Tap(640, 500);
+        s.Wait(0.6f);
+        Assert.False(Shows("Unlock"));
         s.Swipe(900, 500, 300, 500);
         s.Wait(0.6f);
         Assert.Equal(0, PlayerPrefs.GetInt("bg_selected"));

@@ -55,10 +55,16 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void A_banner_loads_and_shows_in_the_game()
+    public void A_banner_loads_and_shows_in_the_game_and_gives_way_to_the_next_game_s()
     {
         Play(1);
         Assert.Contains("HandleAdLoaded event received.\nad banner show", Out.Replace("\r", ""));
+        Die();
+        s.Click("ReviveClose");
+        s.Click("Play");
+        s.Wait(0.5f);
+        Assert.Equal(1, Regex.Matches(Out, "ad banner destroy").Count);
+        Assert.Equal(2, Regex.Matches(Out, "ad banner show").Count);
     }
 
     [Fact]
@@ -72,5 +78,7 @@ public class ServiceTests : GameTest
         Assert.DoesNotContain("ad interstitial show", Out);
         s.Wait(3);
         Assert.Equal(1, PlayerPrefs.GetInt("noAds_management"));
+        s.Click("Pause");
+        Assert.True(Shows("PausePanel"));
     }
 }

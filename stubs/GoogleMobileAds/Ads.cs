@@ -37,7 +37,7 @@ namespace GoogleMobileAds.Api
 
     public class NativeExpressAdView { }
 
-    // A loaded banner shows itself, as the service's banners do.
+    // A loaded banner shows itself, as the service's banners do; once destroyed it can't be used.
     public class BannerView
     {
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
@@ -46,17 +46,24 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public void LoadAd(AdRequest request) => Host.Post(() => { OnAdLoaded?.Invoke(this, EventArgs.Empty); Show(); });
+        public void LoadAd(AdRequest request) => Host.Post(() => { if (destroyed) return; OnAdLoaded?.Invoke(this, EventArgs.Empty); Show(); });
+
+        void Alive()
+        {
+            if (destroyed) throw new ObjectDisposedException("ad banner");
+        }
 
         public void Show()
         {
-            if (shown || destroyed) return;
+            Alive();
+            if (shown) return;
             shown = true;
             Debug.Log("ad banner show");
         }
 
         public void Hide()
         {
+            Alive();
             if (!shown) return;
             shown = false;
             Debug.Log("ad banner hide");
@@ -64,7 +71,7 @@ namespace GoogleMobileAds.Api
 
         public void Destroy()
         {
-            if (destroyed) return;
+            Alive();
             destroyed = true;
             shown = false;
             Debug.Log("ad banner destroy");
@@ -91,6 +98,8 @@ namespace GoogleMobileAds.Api
             Host.Post(() => OnAdOpening?.Invoke(this, EventArgs.Empty));
             Host.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
+
+        public void Destroy() => Debug.Log("ad interstitial destroy");
     }
 
     // Once shown, the video raises Opening, Started, Rewarded and Closed, as if watched to the end.
