@@ -21,7 +21,7 @@ public class GameManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		revivePanel.SetActive(false);
-		GoogleAdsManager.googleAdsMangerInstance.RequestBanner(GoogleMobileAds.Api.AdSize.Banner,
+		GoogleAdsManager.googleAdsManagerInstance.RequestBanner(GoogleMobileAds.Api.AdSize.Banner,
 			GoogleMobileAds.Api.AdPosition.Bottom);
 		if (GlobalInfo.showSelectScreen) {
 			GameObject.Find("GameManager").SendMessage("PauseGame", true, SendMessageOptions.DontRequireReceiver); 
@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void onPauseButtonPressed() {
-		GoogleAdsManager.googleAdsMangerInstance.ShowBannerView();
+		GoogleAdsManager.googleAdsManagerInstance.ShowBannerView();
 		playButtonSound();
 		GameObject.Find("GameManager").SendMessage("PauseGame", true, SendMessageOptions.DontRequireReceiver); 
 		pausePanel.SetActive(true);

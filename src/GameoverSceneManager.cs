@@ -9,7 +9,7 @@ public class GameOverSceneManager : MonoBehaviour {
 	public GameObject[] gamelink;
 	// Use this for initialization
 	void Start () {
-		GoogleAdsManager.googleAdsMangerInstance.ShowInterstitial();
+		GoogleAdsManager.googleAdsManagerInstance.ShowInterstitial();
 		GlobalInfo.deathCount++;
 		// deathCount cycles 1, 2, 3, so each game over shows a different one of the three game
 		// links.

@@ -8,7 +8,7 @@ using GoogleMobileAds.Api;
 public class GoogleAdsManager : MonoBehaviour {
 	private int count;
 	private int adDisplayRatio = 3;
-	public static GoogleAdsManager googleAdsMangerInstance; // A reference to the script so we can get at things later on.
+	public static GoogleAdsManager googleAdsManagerInstance; // A reference to the script so we can get at things later on.
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
 	private RewardBasedVideoAd rewardBasedVideo;
@@ -23,7 +23,7 @@ public class GoogleAdsManager : MonoBehaviour {
 	{
 		PlayerPrefs.DeleteKey("isAppInstalled");
 
-		googleAdsMangerInstance = this;
+		googleAdsManagerInstance = this;
 		// Setting true here writes the noAds_management flag to 1, so a disable saved by an
 		// earlier run does not carry over.
 		IsEnableAdvertisement = true;
@@ -217,7 +217,7 @@ public class GoogleAdsManager : MonoBehaviour {
 	{
 		get
 		{
-			return googleAdsMangerInstance;
+			return googleAdsManagerInstance;
 		}
 	}
 	

@@ -47,7 +47,7 @@ public class ReviveManager : MonoBehaviour {
 			// The video revive is allowed once per run; it is cleared only when the player closes
 			// the panel and goes to game over.
 			GlobalInfo.videoWatched = true;
-			GoogleAdsManager.googleAdsMangerInstance.ShowVideoAds();
+			GoogleAdsManager.googleAdsManagerInstance.ShowVideoAds();
 			// Revive is sent as soon as the video is asked to show, not after it finishes.
 			GameObject.Find("GameManager").SendMessage("OnRevive", SendMessageOptions.DontRequireReceiver);
 		}

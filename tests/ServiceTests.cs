@@ -23,7 +23,7 @@ public class ServiceTests : GameTest
         Assert.Contains("ad interstitial show", Out);
         s.Wait(0.1f);
         Assert.Equal(2, Regex.Matches(Out, "HandleInterstitialLoaded").Count);
-        GoogleAdsManager.googleAdsMangerInstance.ShowInterstitial();
+        GoogleAdsManager.googleAdsManagerInstance.ShowInterstitial();
         Assert.Equal(2, Regex.Matches(Out, "ad interstitial show").Count);
     }
 
@@ -71,10 +71,10 @@ public class ServiceTests : GameTest
     public void DisableAds_hides_the_banner_for_its_time()
     {
         Play(1);
-        GoogleAdsManager.googleAdsMangerInstance.DisableAds(3);
+        GoogleAdsManager.googleAdsManagerInstance.DisableAds(3);
         Assert.Contains("ad banner hide\nad banner destroy", Out.Replace("\r", ""));
         Assert.Equal(0, PlayerPrefs.GetInt("noAds_management"));
-        GoogleAdsManager.googleAdsMangerInstance.ShowInterstitial();
+        GoogleAdsManager.googleAdsManagerInstance.ShowInterstitial();
         Assert.DoesNotContain("ad interstitial show", Out);
         s.Wait(3);
         Assert.Equal(1, PlayerPrefs.GetInt("noAds_management"));
