@@ -132,7 +132,6 @@ public class BgManager : MonoBehaviour {
     }
 
     private void SetCoinCountText() {
-        GameObject text = GameObject.Find("CoinCount");
-        text.GetComponent<UnityEngine.UI.Text>().text = GlobalInfo.coin.ToString();
+        GameObject.Find("CoinCount").GetComponent<UnityEngine.UI.Text>().text = GlobalInfo.coin.ToString();
     }
 }

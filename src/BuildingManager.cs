@@ -778,8 +778,7 @@ break;}
         showCoin = false;
         GlobalInfo.coin++;
         PlayerPrefs.SetInt("coin", GlobalInfo.coin);
-        GameObject goCoinCount = GameObject.Find("CoinCount");
-        goCoinCount.GetComponent<Text>().text = GlobalInfo.coin.ToString();
+        GameObject.Find("CoinCount").GetComponent<Text>().text = GlobalInfo.coin.ToString();
     }
 
     private void PlayBgSound() {

@@ -135,7 +135,6 @@ public class CharacterManager : MonoBehaviour {
 	}
 	private void SetCoinCountText()
 	{
-		GameObject countObject = GameObject.Find("CoinCount");
-		countObject.GetComponent<Text>().text = GlobalInfo.coin.ToString();
+		GameObject.Find("CoinCount").GetComponent<Text>().text = GlobalInfo.coin.ToString();
 	}
 }

@@ -36,8 +36,7 @@ public class ReviveManager : MonoBehaviour {
 		if (GlobalInfo.coin >= coinRequire) {
 			GlobalInfo.coin -= coinRequire; 
 			PlayerPrefs.SetInt("coin", GlobalInfo.coin);
-			GameObject countObject = GameObject.Find("CoinCount");
-			countObject.GetComponent<Text>().text = GlobalInfo.coin.ToString();
+			GameObject.Find("CoinCount").GetComponent<Text>().text = GlobalInfo.coin.ToString();
 			GameObject.Find("GameManager").SendMessage("OnRevive", SendMessageOptions.DontRequireReceiver);
 		}
 	}

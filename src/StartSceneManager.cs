@@ -166,8 +166,7 @@ public class StartSceneManager : MonoBehaviour {
 	
 	void SetCoinCountText()
 	{
-		GameObject tmpCoin = GameObject.Find("CoinCount");
-		tmpCoin.GetComponent<Text>().text = GlobalInfo.coin + "";
+		GameObject.Find("CoinCount").GetComponent<Text>().text = GlobalInfo.coin + "";
 	}
 	
 	void playButtonSound()

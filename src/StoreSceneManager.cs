@@ -86,8 +86,7 @@ public class StoreSceneManager : MonoBehaviour {
 	
 	void SetCoinCountText()
 	{
-		GameObject tmpCoin = GameObject.Find("CoinCount");
-		tmpCoin.GetComponent<Text>().text = GlobalInfo.coin + "";
+		GameObject.Find("CoinCount").GetComponent<Text>().text = GlobalInfo.coin + "";
 	}
 	
 	public void onAppPressed()
