@@ -114,11 +114,10 @@ public class BuildingManager : MonoBehaviour
         // The starting building is marked as already scored, so standing on it gives no point.
         buildingScore[0] = true;
         SetScoreText();
-        float playerInitPosY;
-        BoxCollider2D colliderTest = buildingStack[0].GetComponent<BoxCollider2D>();
+        BoxCollider2D firstBuildingCollider = buildingStack[0].GetComponent<BoxCollider2D>();
         // Start height is the top of the first building's collider plus 37.5, which is treated as
         // half the hero's height.
-        playerInitPosY = colliderTest.size.y / 2 + colliderTest.offset.y + buildingStack[0].GetComponent<RectTransform>().localPosition.y + 37.5f; // 1/2 de size + offset
+        float playerInitPosY = firstBuildingCollider.size.y / 2 + firstBuildingCollider.offset.y + buildingStack[0].GetComponent<RectTransform>().localPosition.y + 37.5f; // 1/2 de size + offset
         GameObject.Find("Spiderman").SendMessage("SetPlayerInitPos", playerInitPosY, SendMessageOptions.DontRequireReceiver);
     }
 
@@ -750,9 +749,8 @@ break;}
         buildingScore[0] = true;
         print("revive");
         // player 
-        float playerInitPosY;
-        BoxCollider2D colliderTest = buildingStack[0].GetComponent<BoxCollider2D>();
-        playerInitPosY = colliderTest.size.y / 2 + colliderTest.offset.y + buildingStack[0].GetComponent<RectTransform>().localPosition.y + 37.5f;
+        BoxCollider2D firstBuildingCollider = buildingStack[0].GetComponent<BoxCollider2D>();
+        float playerInitPosY = firstBuildingCollider.size.y / 2 + firstBuildingCollider.offset.y + buildingStack[0].GetComponent<RectTransform>().localPosition.y + 37.5f;
         GameObject.Find("Spiderman").SendMessage("SetPlayerInitPos", playerInitPosY, SendMessageOptions.DontRequireReceiver);
         GameObject.Find("Spiderman").SendMessage("Revive", SendMessageOptions.DontRequireReceiver);
         // bVillain was cleared above, so this branch does not run after a revive.

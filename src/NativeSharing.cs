@@ -51,9 +51,7 @@ public class NativeSharing : MonoBehaviour
 			
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 			
-			AndroidJavaObject uriObject;
-			
-			uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://"+screenShotPath);
+			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://"+screenShotPath);
 			
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"),uriObject);
 			
