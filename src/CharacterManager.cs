@@ -38,7 +38,7 @@ public class CharacterManager : MonoBehaviour {
 		{
 			// Avatars sit 200 local units apart, centred on the current one, so avatar i is at 200
 			// * (i - current).
-			avatars[i].transform.localPosition = new Vector2((200) * (i - current), avatars[i].transform.localPosition.y);
+			avatars[i].transform.localPosition = new Vector2(200 * (i - current), avatars[i].transform.localPosition.y);
 			if (i == current) {
 				if (GlobalInfo.avatar_locked[current] == 1) {
 					unlockButton.SetActive(true);
@@ -79,7 +79,7 @@ public class CharacterManager : MonoBehaviour {
 			for(int i = 0; i < GlobalInfo.AVATAR_COUNT; i++) {
 				// The 200-unit gap is converted to screen pixels by Screen.width / canvas width,
 				// so over totalTime the row moves exactly one slot whatever the canvas scaling.
-				avatars[i].transform.Translate(Vector3.right * 200 * ((float)Screen.width / curWidth) / totalTime * Time.deltaTime * direction);
+				avatars[i].transform.Translate(Vector3.right * 200 * (Screen.width / curWidth) / totalTime * Time.deltaTime * direction);
 			}
 			// At 0.5 s, 0.6 * 0.5 = 0.3, so the outgoing avatar shrinks from 1.3 toward 1.0 while
 			// the incoming one grows from 1.0 toward 1.3.
