@@ -512,7 +512,7 @@ break;}
                     offY -= Random.Range(150, 180);
                     
                     // Building top y = offY + spriteRenderer height + 20f
-                    coinPos.x = Random.Range(x - 500 + 120, x - 120);
+                    coinPos.x = Random.Range(x - 500 + coinPadding, x - coinPadding);
                     coinPos.y = offY + buildingStack[en].GetComponent<RectTransform>().rect.height + 20f;
                     // A crane span is treated as 500 wide here. For example, with x = 1000 the
                     // coin lies between 620 and 880.
@@ -649,7 +649,7 @@ break;}
         pos2.y /= screenHeight / Screen.height;
         // The ray is cast up-forward at 33° for a length of speedAccDeltaX (1000). Only WebCol or
         // FallCol hits attach a rope.
-        RaycastHit2D hit = Physics2D.Raycast(pos2, new Vector2(1.0f, Mathf.Tan(33 * Mathf.PI / 180)), speedAccDeltaX);
+        RaycastHit2D hit = Physics2D.Raycast(pos2, new Vector2(1.0f, Mathf.Tan(swingAngle * Mathf.PI / 180)), speedAccDeltaX);
         if(hit && (hit.collider.tag == "WebCol" || hit.collider.tag == "FallCol")) {
             GameObject.Find("Spiderman").SendMessage("SetCanSwing", true, SendMessageOptions.DontRequireReceiver);
             
